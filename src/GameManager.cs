@@ -359,7 +359,7 @@ public class GameManager : MonoBehaviour
 	
 // LINKS	
 	
-	public void ClickedMideLix ()
+	public void ClickedLanlaZaGames ()
 	{
 		Application.OpenURL ("http://www.studio-one.example");
 	}

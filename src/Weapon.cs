@@ -152,7 +152,7 @@ public class Weapon : MonoBehaviour {
 				if(!ghs.targetHit){
 					ghs.targetHit = true;
 					StartCoroutine(ghs.HitTarget());
-					GameEventManager.TriggerAudioSoundPlay(audioBullseye);
+					GameEventManager.TriggerAudioSoundPlay(audioBullseye, false);
 					// Parenting to the board makes the weapon follow the board until FallOff
 					// clears the parent.
 					tfm.parent = gameBoard;
