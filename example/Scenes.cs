@@ -286,7 +286,7 @@ public static class Scenes
 		GameObject go = Host.Prefab(new GameObject(name));
 		NavMeshEnemy ai = go.AddComponent<NavMeshEnemy>();
 		ai.pathColor = Color.red;
-		go.AddComponent<NavMeshAgent>();
+		go.AddComponent<NavMeshAgent>().speed = ai.moveSpeed;
 		Clips(go, new AnimationClip("idle", 2f), new AnimationClip("walk", 1f), new AnimationClip("get_hit", 0.8f), new AnimationClip("attack", 1.2f));
 		go.AddComponent<AudioSource>();
 		EntityAudio audio = go.AddComponent<EntityAudio>();
