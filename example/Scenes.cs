@@ -71,14 +71,15 @@ public static class Scenes
 		return cam;
 	}
 
-	// A button with a collider in front of the camera at a screen pixel, tagged Button on layer 10.
+	// A button with a collider just beyond the camera's near plane at a screen pixel, tagged Button on layer 10.
 	static GameObject Button(string name, GameButtons.ButtonType type, Transform parent, Camera cam, float x, float y)
 	{
 		GameObject go = Make(name, parent, Vector3.zero, "Button");
 		go.transform.position = cam.ScreenPointToRay(new Vector3(x, y, 0)).GetPoint(1f);
 		go.layer = 10;
 		go.AddComponent<GameButtons>().bType = type;
-		Box(go, new Vector3(0.1f, 0.1f, 0.01f));
+		float size = 0.07f * Vector3.Distance(go.transform.position, cam.transform.position);
+		Box(go, new Vector3(size, size, 0.01f));
 		return go;
 	}
 
@@ -175,7 +176,9 @@ public static class Scenes
 	static void Level()
 	{
 		Groups.Clear();
+		// The near plane at z = -5, where MouseControl sets a weapon off under the cursor along the click's ray.
 		Camera cam = MainCamera();
+		cam.nearClipPlane = 5;
 		Make("Player", null, new Vector3(0, -2, -5), "Player");
 		Box(Make("RayCastPlane", null, new Vector3(0, 0, 5), "RayCastPlane"), new Vector3(100, 100, 0.1f));
 		Make("FPS", null, Vector3.zero).AddComponent<GUIText>().gameObject.AddComponent<FPSDispay>();

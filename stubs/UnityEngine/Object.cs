@@ -261,7 +261,7 @@ namespace UnityEngine
 		public void Rotate(Vector3 eulers, Space relativeTo)
 		{
 			Quaternion q = Quaternion.Euler(eulers);
-			rotation = relativeTo == Space.World ? q * rotation : rotation * q;
+			rotation = Quaternion.Normalize(relativeTo == Space.World ? q * rotation : rotation * q);
 		}
 		public void Rotate(Vector3 eulers) { Rotate(eulers, Space.Self); }
 
