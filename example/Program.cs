@@ -17,7 +17,12 @@ public static class Program
 	public static void Main(string[] args)
 	{
 		Thread.CurrentThread.CurrentCulture = CultureInfo.InvariantCulture;
-		Scenes.Register(args);
+		try {
+			Scenes.Register(args);
+		} catch (Exception e) when (e is ArgumentException || e is FormatException) {
+			Console.Error.WriteLine(e.Message + "; settings are name=value for GameManager's public fields");
+			Environment.Exit(2);
+		}
 		Host.Load(Scenes.First);
 		string line;
 		while ((line = Console.ReadLine()) != null)

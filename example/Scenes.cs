@@ -18,8 +18,16 @@ public static class Scenes
 	/// <summary>Registers every scene; each name=value sets that public field of the loader's GameManager.</summary>
 	public static void Register(params string[] settings)
 	{
+		List<KeyValuePair<FieldInfo, object>> values = new List<KeyValuePair<FieldInfo, object>>();
+		foreach (string setting in settings) {
+			string[] pair = setting.Split('=');
+			FieldInfo field = pair.Length == 2 ? typeof(GameManager).GetField(pair[0]) : null;
+			if (field == null)
+				throw new ArgumentException("not a GameManager setting: " + setting);
+			values.Add(new KeyValuePair<FieldInfo, object>(field, Convert.ChangeType(pair[1], field.FieldType)));
+		}
 		Host.Register(First, Loading);
-		Host.Register("_Loader", () => Loader(settings));
+		Host.Register("_Loader", () => Loader(values));
 		Host.Register("_Menu", Menu);
 		foreach (string level in Levels)
 			Host.Register(level, Level);
@@ -102,17 +110,12 @@ public static class Scenes
 		bar.progressBar = Make("Slider", bar.transform, new Vector3(0, -80, 0)).AddComponent<UISlider>();
 	}
 
-	static void Loader(string[] settings)
+	static void Loader(List<KeyValuePair<FieldInfo, object>> settings)
 	{
 		Groups.Clear();
 		GameManager game = new GameObject("GameManager").AddComponent<GameManager>();
-		foreach (string setting in settings) {
-			string[] pair = setting.Split('=');
-			FieldInfo field = pair.Length == 2 ? typeof(GameManager).GetField(pair[0]) : null;
-			if (field == null)
-				throw new ArgumentException("not a GameManager setting: " + setting);
-			field.SetValue(game, Convert.ChangeType(pair[1], field.FieldType));
-		}
+		foreach (KeyValuePair<FieldInfo, object> setting in settings)
+			setting.Key.SetValue(game, setting.Value);
 
 		GameObject music = new GameObject("MusicManager");
 		music.AddComponent<AudioSource>();

@@ -87,8 +87,9 @@ namespace UnityEngine
 			foreach (GameObject go in made)
 				if (!go.prefab && !go.destroyed)
 					go.live = true;
+			HashSet<GameObject> all = new HashSet<GameObject>(made);
 			foreach (GameObject go in made)
-				if (go.live && go.transform.parent == null)
+				if (go.live && (go.transform.parent == null || !all.Contains(go.transform.parent.gameObject)))
 					Refresh(go);
 		}
 
@@ -392,7 +393,6 @@ namespace UnityEngine
 	{
 		public TouchPhase phase;
 		public Vector2 position;
-		public int fingerId;
 	}
 
 	public static class Input
