@@ -24,6 +24,7 @@ public class GUIManager : MonoBehaviour
 		GameEventManager.GameReset += OnGameReset;
 		
 		GameEventManager.GameScoreUpdate += OnScoreUpdate;
+		GameEventManager.GameLevelUpdate += OnLevelUpdate;
 		GameEventManager.GameLivesUpdate += OnLivesUpdate;
 		GameEventManager.GameTriesUpdate += OnTriesUpdate;
 		GameEventManager.GameZonesUpdate += OnZonesUpdate;
@@ -47,6 +48,7 @@ public class GUIManager : MonoBehaviour
 		GameEventManager.GameReset -= OnGameReset;
 		
 		GameEventManager.GameScoreUpdate -= OnScoreUpdate;
+		GameEventManager.GameLevelUpdate -= OnLevelUpdate;
 		GameEventManager.GameLivesUpdate -= OnLivesUpdate;
 		GameEventManager.GameTriesUpdate -= OnTriesUpdate;
 		GameEventManager.GameZonesUpdate -= OnZonesUpdate;

@@ -61,6 +61,7 @@ public class GameBoard : MonoBehaviour
 		GameEventManager.TriggerWeaponLockIconOff();
 		GameEventManager.TriggerGameTriesUpdate(GameManager.instance.dartThrows);
 		GameEventManager.TriggerGameScoreUpdate(GameManager.instance.playerScore);	
+		GameEventManager.TriggerGameLevelUpdate(MenuManager.menuLevelSelect);
 		GameEventManager.TriggerEntitySpawn();
 		GameEventManager.TriggerGamePause();
 		StartCoroutine(InitializeGameStartup());

@@ -486,7 +486,8 @@ public class LevelTests : GameTest
 	[Fact]
 	public void Job20_Hud()
 	{
-		Enter(1);
+		Enter(3);
+		Assert.Equal("3", Text("Level"));
 		ClickAt(Get("Victim").position);
 		Play("wait 0.5");
 		Assert.Equal("14", Text("Score"));
