@@ -137,7 +137,7 @@ public static class Scenes
 		screens.coverScreen.AddComponent<TweenColor>();
 		screens.bloodFX = Host.Prefab(Make("BloodSplat", null, Vector3.zero));
 		Paint(screens.bloodFX, Color.red);
-		screens.bloodFX.AddComponent<DestroyAfterSeconds>();
+		screens.bloodFX.AddComponent<DestroyAfterSeconds>().disableRenderer = false;
 		Groups.Add(new KeyValuePair<string, GameObject[]>("screens", new[] { screens.logoScreen, screens.lanlaZaScreen, screens.creditScreen }));
 	}
 

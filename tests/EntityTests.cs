@@ -185,12 +185,14 @@ public class EntityTests : GameTest
 		Play("wait 0.5");
 		Assert.Equal(Color.clear, red.material.color);
 		GameEventManager.TriggerEffectsScreenBlood();
-		Assert.NotNull(Find<DestroyAfterSeconds>("BloodSplat(Clone)"));
+		Play("wait 0.1");
+		Assert.True(Find<DestroyAfterSeconds>("BloodSplat(Clone)").renderer.enabled);
 
 		// The cover fades in through the camera fade 7 s on, over 3 s; fading out removes it 5 s later.
 		GameEventManager.TriggerScreenFadeIn();
 		Play("wait 6.9");
 		Assert.Null(Find<MeshRenderer>("iTween Camera Fade"));
+		Assert.Null(Find<DestroyAfterSeconds>("BloodSplat(Clone)"));
 		Play("wait 3.2");
 		Assert.Equal(1f, Find<MeshRenderer>("iTween Camera Fade").material.color.a);
 		GameEventManager.TriggerScreenFadeOut();
