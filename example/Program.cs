@@ -2,7 +2,7 @@
 // first one, then runs the frame loop and takes a player's commands from standard input:
 //   wait S       run frames of 1/60 s for S seconds of game time
 //   click X Y    mouse button 0 goes down at screen pixel X, Y (1136 x 640, from the bottom left)
-//   press NAME   a tap on the active button of that name, as NGUI delivers it
+//   press NAME   a tap on the active button of that name whose collider is on, as NGUI delivers it
 //   show         the screen as text
 using System;
 using System.Globalization;
@@ -70,9 +70,9 @@ public static class Program
 	// NGUI's order for a tap: OnMouseDown, OnPress(true), OnClick, OnPress(false), OnMouseUp; then a frame.
 	static void Press(string name)
 	{
-		GameObject button = Host.Objects().FirstOrDefault(go => go.name == name && go.activeInHierarchy && go.GetComponent<GameButtons>() != null);
+		GameObject button = Host.Objects().FirstOrDefault(go => go.name == name && go.activeInHierarchy && go.GetComponent<GameButtons>() != null && go.GetComponent<Collider>() != null && go.GetComponent<Collider>().enabled);
 		if (button == null) {
-			Console.WriteLine("no active button named " + name);
+			Console.WriteLine("no button named " + name + " can be tapped now");
 			return;
 		}
 		button.SendMessage("OnMouseDown", SendMessageOptions.DontRequireReceiver);

@@ -167,7 +167,9 @@ public static class Scenes
 		menu.lockedObjects = new GameObject[7];
 		for (int i = 0; i < 8; i++) {
 			menu.levelObjects[i] = Label("Level" + (i + 1), ui, 1500, 0, Titles[i]).gameObject;
-			menu.levelObjects[i].AddComponent<TweenPosition>();
+			TweenPosition slide = menu.levelObjects[i].AddComponent<TweenPosition>();
+			slide.eventReceiver = menu.gameObject;
+			slide.callWhenFinished = "SetCollidersEnabled";
 			if (i > 0) {
 				menu.lockedObjects[i - 1] = Make("Padlock" + (i + 1), menu.levelObjects[i].transform, Vector3.zero);
 				menu.lockedObjects[i - 1].active = false;

@@ -107,7 +107,7 @@ public class MenuTests : GameTest
 		Play("wait 0.2");
 		Assert.Contains("[sound] MenuMusic on MusicManager (loop, volume 0.6)", Out.ToString());
 		Assert.True(music.isPlaying);
-		Play("press Go", "press Play");
+		Play("press Go", "wait 1.1", "press Play");
 		Assert.False(music.isPlaying);
 		Play("wait 1.1");
 		Assert.Contains("[sound] GameMusic on MusicManager (loop, volume 0.1)", Out.ToString());
@@ -135,7 +135,9 @@ public class MenuTests : GameTest
 	public void Job06_MenuCarousel()
 	{
 		StartToMenu();
-		Play("press Go", "wait 1.1");
+		// Next is refused while level 1 slides in: the slide's end turns the colliders back on.
+		Play("press Go", "press Next", "wait 1.1");
+		Assert.Equal(1, MenuManager.menuLevelSelect);
 		Shown(1);
 		Assert.True(On("Play"));
 		for (int n = 2; n <= 8; n++) {
@@ -161,11 +163,11 @@ public class MenuTests : GameTest
 	public void Job07_LockedLevels()
 	{
 		StartToMenu("unlockAllLevels=false");
-		Play("press Go", "press Next", "wait 1.1");
+		Play("press Go", "wait 1.1", "press Next", "wait 1.1");
 		Assert.True(On("Padlock2"));
 		Assert.False(On("Play"));
 		PlayerPrefs.SetInt("level2IsLocked", 0);
-		Play("press Back", "press Next", "wait 1.1");
+		Play("press Back", "wait 1.1", "press Next", "wait 1.1");
 		Assert.False(On("Padlock2"));
 		Assert.True(On("Play"));
 	}
@@ -184,14 +186,14 @@ public class MenuTests : GameTest
 		StartToMenu();
 		for (int k = 2; k <= 8; k++)
 			PlayerPrefs.SetInt("level" + k + "IsLocked", k == n ? 1 : 0);
-		Play("press Go");
+		Play("press Go", "wait 1.1");
 		for (int k = 2; k <= 8; k++) {
-			Play("press Next");
+			Play("press Next", "wait 1.1");
 			Assert.Equal(k >= n ? "Padlock" + n : "", Padlocks());
 			Assert.Equal(k != n, On("Play"));
 		}
 		for (int k = 7; k >= 2; k--) {
-			Play("press Back");
+			Play("press Back", "wait 1.1");
 			Assert.Equal("Padlock" + n, Padlocks());
 			Assert.Equal(k != n, On("Play"));
 		}
@@ -201,7 +203,7 @@ public class MenuTests : GameTest
 	public void Job08_Help()
 	{
 		StartToMenu();
-		Play("press Go", "press Help", "wait 1.1");
+		Play("press Go", "wait 1.1", "press Help", "wait 1.1");
 		Transform help = Find<Transform>("HelpScreen");
 		Assert.Equal(0f, help.localPosition.y);
 		Play("wait 8.5");
@@ -214,7 +216,7 @@ public class MenuTests : GameTest
 	public void Job09_StartLevel()
 	{
 		StartToMenu();
-		Play("press Go", "press Play", "wait 0.9");
+		Play("press Go", "wait 1.1", "press Play", "wait 0.9");
 		Assert.Equal("_Menu", Application.loadedLevelName);
 		Play("wait 0.2");
 		Assert.Equal("SewerDay", Application.loadedLevelName);
@@ -243,9 +245,9 @@ public class MenuTests : GameTest
 		StartToMenu();
 		for (int k = 2; k <= 8; k++)
 			PlayerPrefs.SetInt("level" + k + "IsLocked", (k == n) == locked ? 1 : 0);
-		Play("press Go");
+		Play("press Go", "wait 1.1");
 		for (int k = 2; k <= n; k++)
-			Play("press Next");
+			Play("press Next", "wait 1.1");
 		GameEventManager.TriggerGameStart();
 		Play("wait 1.1");
 		Assert.Equal(locked ? "_Menu" : Scenes.Levels[n - 1], Application.loadedLevelName);

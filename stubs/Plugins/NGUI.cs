@@ -12,10 +12,13 @@ public class UISlider : MonoBehaviour
 	public float sliderValue;
 }
 
-// Runs from `from` to `to` over `duration` seconds once Play is called, frame by frame, then stops.
+// Runs from `from` to `to` over `duration` seconds once Play is called, frame by frame, then stops
+// and sends callWhenFinished to eventReceiver.
 public abstract class UITweener : MonoBehaviour
 {
 	public float duration = 1f;
+	public GameObject eventReceiver;
+	public string callWhenFinished;
 	float elapsed;
 	bool playing, forward = true;
 
@@ -39,8 +42,11 @@ public abstract class UITweener : MonoBehaviour
 		elapsed += Time.deltaTime;
 		float t = duration > 0f ? Mathf.Clamp01(elapsed / duration) : 1f;
 		Sample(forward ? t : 1f - t);
-		if (t >= 1f)
+		if (t >= 1f) {
 			playing = false;
+			if (eventReceiver != null && !string.IsNullOrEmpty(callWhenFinished))
+				eventReceiver.SendMessage(callWhenFinished, SendMessageOptions.DontRequireReceiver);
+		}
 	}
 
 	protected abstract void Sample(float factor);
