@@ -13,9 +13,13 @@ public class AudioManager : MonoBehaviour
 	}
   	
 	/// <summary>
-	/// The newest AudioManager becomes instance and survives scene loads.
+	/// The first AudioManager becomes instance and survives scene loads; a later one destroys itself.
 	/// </summary>
 	void Awake()  {
+		if(instance != null) {
+			Destroy(gameObject);
+			return;
+		}
 		instance = this;
     	    
     		// set this to not be destroyed when reloading scene

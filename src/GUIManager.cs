@@ -99,7 +99,7 @@ public class GUIManager : MonoBehaviour
 			txtScore.text = "0";
 			
 		if(txtLives != null)			
-			txtLives.text = "0";	
+			txtLives.text = gLives.ToString();	
 		
 		if(txtLevel != null) 		
 			txtLevel.text = "0";
@@ -152,11 +152,11 @@ public class GUIManager : MonoBehaviour
 	
 	public void OnLivesUpdate(int amount) {
 		gLives += amount;
-		// gLives is used as the index of the heart to change, so heartLives must hold more than
-		// the clamped value, up to 11 entries.
+		// A gain lights heart gLives - 1 and a loss puts out heart gLives, so ten hearts cover the
+		// clamped range.
 		gLives = Mathf.Clamp(gLives, 0, 10);
 		
-		heartLives[gLives].active = (amount > 0) ? true : false;
+		heartLives[(amount > 0) ? gLives - 1 : gLives].active = (amount > 0) ? true : false;
 		
 		if(txtLives) {
 			txtLives.text = gLives.ToString();

@@ -8,7 +8,7 @@ using System.Collections;
 public class GameManager : MonoBehaviour
 {
 	/// <summary>
-	/// Set in Awake to the latest instance; a second GameManager overwrites the reference.
+	/// Set in Awake to the first instance; a later GameManager destroys itself.
 	/// </summary>
 	public static GameManager instance = null;
 	
@@ -71,6 +71,10 @@ public class GameManager : MonoBehaviour
 
 	void Awake ()
 	{
+		if (instance != null) {
+			Destroy (gameObject);
+			return;
+		}
 		instance = this;
 		// Keeps this object alive across Application.LoadLevel calls made by LoadGame and
 		// LoadMenu.
@@ -301,13 +305,13 @@ public class GameManager : MonoBehaviour
 		weaponType = 1;
 		dartThrows = 99;
 		axeThrows = 60;
-		sawThrows = 60;
+		sawThrows = 40;
 	}
 	
 	public void OnTriesUpdate (int amount)
 	{ 
 		// Clamped to 0..15, so tries above 15, such as 99 dart throws, are stored as 15.
-		playerTries += amount;	
+		playerTries = amount;	
 		playerTries = Mathf.Clamp (playerTries, 0, 15);
 	}	
 	

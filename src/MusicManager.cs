@@ -25,10 +25,16 @@ public class MusicManager : MonoBehaviour
 	}	
 	
 	/// <summary>
-	/// The newest instance takes the static slot, and the object is kept across scene loads.
+	/// The first instance takes the static slot, and the object is kept across scene loads; a later
+	/// one destroys itself.
 	/// </summary>
 	void Awake() 
 	{
+		if (instance != null)
+		{
+			Destroy(gameObject);
+			return;
+		}
 		instance = this;
 	    DontDestroyOnLoad(instance);
 		

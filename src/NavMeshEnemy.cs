@@ -323,8 +323,8 @@ public class NavMeshEnemy : MonoBehaviour
                     state = State.ATTACK;
 
                 break;
-            // ATTACK is not left here, so the enemy repeats the attack after each cooldown until
-            // something else sets state.
+            // The enemy repeats the attack after each cooldown while the player is in reach, and
+            // goes back to patrol once the player is out of it.
             case State.ATTACK:
 
                 // Check to see if already attacking first
@@ -332,7 +332,10 @@ public class NavMeshEnemy : MonoBehaviour
                 {
                     // inAttack stays true until AttackPlayer finishes, so only one attack runs at
                     // a time.
-                    StartCoroutine(Attack());
+                    if (playerDistance < enemyAttackDistance)
+                        StartCoroutine(Attack());
+                    else
+                        state = State.PATROL;
                 }
 
                 break;
@@ -441,8 +444,10 @@ public class NavMeshEnemy : MonoBehaviour
             if (removeStartNode)
             {
                 removeStartNode = false;
-                // This runs once. Removing index 0 shifts the remaining nodes down by one.
+                // This runs once. Removing index 0 shifts the remaining nodes down by one, and so
+                // does the index, so the next node is the original second one.
                 nodes.RemoveAt(0);
+                currentWaypoint--;
             }
 
             // Patrol logic

@@ -38,6 +38,11 @@ public class ScreenManager : MonoBehaviour
 	
 	void Awake() 
 	{
+		if (instance != null)
+		{
+			Destroy(gameObject);
+			return;
+		}
 		instance = this;
 	    DontDestroyOnLoad(instance);
 	}

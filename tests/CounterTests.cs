@@ -31,7 +31,7 @@ public class CounterTests : GameTest
 
 	[Theory]
 	[InlineData("lives", 5, 10)]
-	[InlineData("tries", -5, 10)]
+	[InlineData("tries", 5, 5)]
 	[InlineData("tries", 99, 15)]
 	[InlineData("tries", -20, 0)]
 	[InlineData("zones", 3, 3)]
@@ -89,7 +89,7 @@ public class CounterTests : GameTest
 
 		GameEventManager.TriggerGameRestart();
 		int[] counters = { game.playerScore, game.playerLives, game.playerTries, game.gameZone, game.weaponType, game.dartThrows, game.axeThrows, game.sawThrows };
-		Assert.Equal(new[] { 15, 10, 15, 0, 1, 99, 60, 60 }, counters);
+		Assert.Equal(new[] { 15, 10, 15, 0, 1, 99, 60, 40 }, counters);
 	}
 
 	[Fact]

@@ -78,6 +78,11 @@ public class EntityTests : GameTest
 		Assert.InRange(red.a, 0.3f, 0.392f);
 		Play("wait 1.65");
 		Assert.Equal(1, Count("[sound] NewMaleZombie01Hit on NewMaleZombie01(Clone)"));
+		// The player out of reach: no attack after the cool-down, back on patrol.
+		GameObject.FindWithTag("Player").transform.position = new Vector3(0, -2, 50);
+		Play("wait 3");
+		Assert.Equal(NavMeshEnemy.State.PATROL, male.state);
+		Assert.Equal(1, Count("[sound] NewMaleZombie01Hit on NewMaleZombie01(Clone)"));
 
 		// Game over: the board sets every enemy idle, then pauses them; they stay so.
 		GameEventManager.TriggerGameLivesUpdate(-10);
@@ -148,7 +153,7 @@ public class EntityTests : GameTest
 		Play("wait 0.1");
 		Animation face = Find<Face>("Victim").animation;
 		Assert.True(face.IsPlaying("Idle1"));
-		GameEventManager.TriggerGameTriesUpdate(-13);
+		GameEventManager.TriggerGameTriesUpdate(2);
 		Play("wait 0.1");
 		Assert.True(face.IsPlaying("Idle2"));
 

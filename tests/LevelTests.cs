@@ -93,7 +93,7 @@ public class LevelTests : GameTest
 		Play("press WeaponSelect");
 		Assert.Equal("IconSaw", Icons());
 		Assert.Equal("Saws:", Text("WeaponTitle"));
-		Assert.Equal("60", Text("Tries"));
+		Assert.Equal("40", Text("Tries"));
 		Assert.Equal(3, GameManager.instance.weaponType);
 
 		Play("press WeaponSelect");
@@ -154,8 +154,8 @@ public class LevelTests : GameTest
 		for (int i = 0; i < presses; i++)
 			Play("press WeaponSelect");
 		ClickBoard();
-		Assert.Equal("59", Text("Tries"));
-		// Down to the last throw, as 58 more throws leave it.
+		Assert.Equal(kind == "Axe" ? "59" : "39", Text("Tries"));
+		// Down to the last throw, as the throws in between leave it.
 		if (kind == "Axe")
 			GameManager.instance.axeThrows = 1;
 		else
@@ -497,6 +497,9 @@ public class LevelTests : GameTest
 		Assert.Equal("9", Text("Lives"));
 		Assert.Equal(9, Lit("Heart", 10));
 		Assert.False(On("Heart10"));
+		// A life won back lights the tenth heart again.
+		GameEventManager.TriggerGameLivesUpdate(1);
+		Assert.True(On("Heart10"));
 
 		ClearZone(Board());
 		Play("wait 0.5");

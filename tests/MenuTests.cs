@@ -113,6 +113,11 @@ public class MenuTests : GameTest
 		Assert.Contains("[sound] GameMusic on MusicManager (loop, volume 0.1)", Out.ToString());
 		Assert.True(music.isPlaying);
 		Assert.Equal("GameMusic", music.clip.name);
+		// The loader's scene made again: its new managers give way to the kept ones.
+		Host.Load("_Loader");
+		Play("wait 0.1");
+		Assert.Equal(1, Out.ToString().Split("LogoMusic").Length - 1);
+		Assert.True(music.isPlaying);
 	}
 
 	[Fact]
@@ -129,6 +134,9 @@ public class MenuTests : GameTest
 		Assert.True(sounds.isPlaying);
 		Play("wait 1.1");
 		Assert.False(sounds.isPlaying);
+		Host.Load("_Loader");
+		GameEventManager.TriggerAudioSoundPlay(new AudioClip("Again", 1f), false);
+		Assert.Equal(1, Out.ToString().Split("[sound] Again").Length - 1);
 	}
 
 	[Fact]

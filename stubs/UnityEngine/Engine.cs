@@ -223,11 +223,7 @@ namespace UnityEngine
 					routines.Remove(r);
 			}
 
-			foreach (KeyValuePair<Object, double> d in destroys.ToArray())
-				if (d.Value <= now + 1e-6) {
-					destroys.Remove(d);
-					DestroyNow(d.Key);
-				}
+			DestroyDue();
 
 			if (pendingLevel != null) {
 				string level = pendingLevel;
@@ -235,6 +231,15 @@ namespace UnityEngine
 				LoadNow(level);
 			}
 			Input.EndFrame();
+		}
+
+		static void DestroyDue()
+		{
+			foreach (KeyValuePair<Object, double> d in destroys.ToArray())
+				if (d.Value <= now + 1e-6) {
+					destroys.Remove(d);
+					DestroyNow(d.Key);
+				}
 		}
 
 		internal static void DestroyLater(Object obj, float t)
@@ -287,6 +292,8 @@ namespace UnityEngine
 			} finally {
 				Release();
 			}
+			// What the scene's Awake destroyed goes before the first frame, so it never starts.
+			DestroyDue();
 		}
 
 		// Clones the whole hierarchy with every component and its field values; references into the
