@@ -15,8 +15,6 @@ public class EntityTests : GameTest
 
 	static NavMeshEnemy Zombie(string name) { return Find<NavMeshEnemy>(name + "(Clone)"); }
 
-	int Count(string text) { return Out.ToString().Split(text).Length - 1; }
-
 	[Fact]
 	public void Job22_EnemySpawning()
 	{

@@ -67,4 +67,7 @@ public abstract class GameTest : IDisposable
 	}
 
 	protected static string Text(string label) { return Find<UILabel>(label).text; }
+
+	/// <summary>How many times the text was printed.</summary>
+	protected int Count(string text) { return Out.ToString().Split(text).Length - 1; }
 }

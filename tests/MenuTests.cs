@@ -116,7 +116,7 @@ public class MenuTests : GameTest
 		// The loader's scene made again: its new managers give way to the kept ones.
 		Host.Load("_Loader");
 		Play("wait 0.1");
-		Assert.Equal(1, Out.ToString().Split("LogoMusic").Length - 1);
+		Assert.Equal(1, Count("LogoMusic"));
 		Assert.True(music.isPlaying);
 	}
 
@@ -136,7 +136,7 @@ public class MenuTests : GameTest
 		Assert.False(sounds.isPlaying);
 		Host.Load("_Loader");
 		GameEventManager.TriggerAudioSoundPlay(new AudioClip("Again", 1f), false);
-		Assert.Equal(1, Out.ToString().Split("[sound] Again").Length - 1);
+		Assert.Equal(1, Count("[sound] Again"));
 	}
 
 	[Fact]
