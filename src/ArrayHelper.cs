@@ -8,7 +8,6 @@ public class ArrayHelper : MonoBehaviour
 	public static List<Transform> SortTransformsList(List<Transform> arrayList) 
 	{
 		// Not a copy: the list is sorted in place and the same reference is returned.
-		List<Transform> returnList = arrayList;
 		// A selection-style sort with O(n^2) compares. Equal names are never swapped, and empty or
 		// one-item lists come back unchanged.
 		for( int i = 0; i < arrayList.Count - 1; i++ )
@@ -24,13 +23,12 @@ public class ArrayHelper : MonoBehaviour
 				}	
 			}
 		}
-		return returnList;
+		return arrayList;
 	}
 	
 	// Sorts a list of textures by name (alphabetical). arrayList = list[], returnList = SortTexturesList(list[])
 	public static List<Texture2D> SortTexturesList(List<Texture2D> arrayList) 
 	{
-		List<Texture2D> returnList = arrayList;
 		for( int i = 0; i < arrayList.Count - 1; i++ )
 		{
 			for( int j = i + 1; j < arrayList.Count; j++ )
@@ -44,7 +42,7 @@ public class ArrayHelper : MonoBehaviour
 				}	
 			}
 		}
-		return returnList;
+		return arrayList;
 	}	
 	
 	/// <summary>
@@ -52,7 +50,6 @@ public class ArrayHelper : MonoBehaviour
 	/// </summary>
 	public static ArrayList SortTransformsArrayList(ArrayList arrayList) 
 	{
-		ArrayList returnList = arrayList;
 		for( int i = 0; i < arrayList.Count - 1; i++ )
 		{
 			for( int j = i + 1; j < arrayList.Count; j++ )
@@ -61,24 +58,24 @@ public class ArrayHelper : MonoBehaviour
 				{		
 					Transform temp = (Transform)arrayList[j];
 					arrayList[j] = arrayList[i];
-					arrayList[i] = (Transform)temp;
+					arrayList[i] = temp;
 
 				}	
 			}
 		}
-		return returnList;	
+		return arrayList;	
 	}
 	
 	public static T[] ShuffleArray<T>(T[] genericArray) 
 	{
-		float pickedIndex = 0;
+		int pickedIndex = 0;
    		for (int i=0; i < genericArray.Length; i++) 
 		{         
 			// The int overload excludes the maximum, so the index stays in 0..Length-1. Swapping
 			// with any slot, not just i onwards, does not give every order the same chance.
 			pickedIndex = Random.Range(0, genericArray.Length );
-			T tmp = genericArray[(int)pickedIndex];
-			genericArray[(int)pickedIndex] = genericArray[i];
+			T tmp = genericArray[pickedIndex];
+			genericArray[pickedIndex] = genericArray[i];
 			genericArray[i] = tmp;
 		}
 		return genericArray;
