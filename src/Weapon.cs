@@ -98,12 +98,12 @@ public class Weapon : MonoBehaviour {
 			float step = moveSpeed * Time.deltaTime;
 			tfm.position = Vector3.MoveTowards(tfm.position, targetPos, step);
 			
-			Transform nearestRigidbody = FindNearestEnemyInSphere( hitRadius );
+			Transform nearestTransform = FindNearestEnemyInSphere( hitRadius );
 			
-			if ( nearestRigidbody != null && !hit ) {
+			if ( nearestTransform != null && !hit ) {
 				hit = true;
-				target = nearestRigidbody;
-				targetName = nearestRigidbody.tag;
+				target = nearestTransform;
+				targetName = nearestTransform.tag;
 				
 				cAnimation.Stop();
 				CheckHit();
@@ -147,11 +147,11 @@ public class Weapon : MonoBehaviour {
 		// fallAfter timer releases it.
 		switch (targetName) {
 			case "Target": //if we hit the target
-				Target ghs = target.gameObject.GetComponent<Target>();
+				Target targetScript = target.gameObject.GetComponent<Target>();
 				// targetHit guards against a second weapon scoring the same target.
-				if(!ghs.targetHit){
-					ghs.targetHit = true;
-					StartCoroutine(ghs.HitTarget());
+				if(!targetScript.targetHit){
+					targetScript.targetHit = true;
+					StartCoroutine(targetScript.HitTarget());
 					GameEventManager.TriggerAudioSoundPlay(audioBullseye, false);
 					// Parenting to the board makes the weapon follow the board until FallOff
 					// clears the parent.
