@@ -8,7 +8,7 @@ using Xunit;
 public class CounterTests : GameTest
 {
 	[Fact]
-	public void Job21_Counters()
+	public void Counters()
 	{
 		GameManager game = new GameObject("GameManager").AddComponent<GameManager>();
 		int overs = 0;
@@ -93,7 +93,7 @@ public class CounterTests : GameTest
 	}
 
 	[Fact]
-	public void Job29_ArrayHelper()
+	public void ArrayHelper_ShuffleAndSum()
 	{
 		int[] deck = { 1, 2, 3, 4, 5, 6, 7, 8 };
 		Assert.Same(deck, ArrayHelper.ShuffleArray(deck));
@@ -129,7 +129,7 @@ public class CounterTests : GameTest
 	}
 
 	[Fact]
-	public void Job30_PlayerPrefsX()
+	public void PlayerPrefsX_BoolsAndDefaults()
 	{
 		PlayerPrefsX.SetBool("on", true);
 		PlayerPrefsX.SetBool("off", false);

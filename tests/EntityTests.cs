@@ -16,7 +16,7 @@ public class EntityTests : GameTest
 	static NavMeshEnemy Zombie(string name) { return Find<NavMeshEnemy>(name + "(Clone)"); }
 
 	[Fact]
-	public void Job22_EnemySpawning()
+	public void EnemySpawning()
 	{
 		Level(1);
 		float start = Time.time;
@@ -45,7 +45,7 @@ public class EntityTests : GameTest
 	}
 
 	[Fact]
-	public void Job23_EnemyAI()
+	public void EnemyAI()
 	{
 		Level(7);
 		Play("wait 3");
@@ -92,7 +92,7 @@ public class EntityTests : GameTest
 	}
 
 	[Fact]
-	public void Job24_EnemySounds()
+	public void EnemySounds()
 	{
 		new GameObject("AudioManager").AddComponent<AudioSource>().gameObject.AddComponent<AudioManager>();
 		GameObject zombie = new GameObject("Zombie");
@@ -127,7 +127,7 @@ public class EntityTests : GameTest
 	}
 
 	[Fact]
-	public void Job25_EnemyDeathEffect()
+	public void EnemyDeathEffect()
 	{
 		Level(1);
 		Play("wait 2.1");
@@ -145,7 +145,7 @@ public class EntityTests : GameTest
 	}
 
 	[Fact]
-	public void Job26_VictimFace()
+	public void VictimFace()
 	{
 		Level(1);
 		Play("wait 0.1");
@@ -179,7 +179,7 @@ public class EntityTests : GameTest
 	}
 
 	[Fact]
-	public void Job27_ScreenEffects()
+	public void ScreenEffects()
 	{
 		Level(1);
 		Renderer red = GameObject.FindWithTag("RedScreen").GetComponent<Renderer>();
@@ -206,7 +206,7 @@ public class EntityTests : GameTest
 	}
 
 	[Fact]
-	public void Job28_SpawnedObjectHelpers()
+	public void SpawnedObjectHelpers()
 	{
 		GameObject splat = new GameObject("Splat");
 		Renderer look = splat.AddComponent<MeshRenderer>();

@@ -63,7 +63,7 @@ public class LevelTests : GameTest
 	}
 
 	[Fact]
-	public void Job12_Pause()
+	public void Pause()
 	{
 		Enter(1);
 		Play("wait 4");
@@ -81,7 +81,7 @@ public class LevelTests : GameTest
 	}
 
 	[Fact]
-	public void Job13_WeaponSelect()
+	public void WeaponSelect()
 	{
 		Enter(1);
 		Play("press WeaponSelect");
@@ -124,7 +124,7 @@ public class LevelTests : GameTest
 	}
 
 	[Fact]
-	public void Job14_Throwing()
+	public void Throwing()
 	{
 		Enter(1);
 		ClickAt(Get("Target1").position);
@@ -191,7 +191,7 @@ public class LevelTests : GameTest
 	}
 
 	[Fact]
-	public void Job15_WeaponHits()
+	public void WeaponHits()
 	{
 		Enter(1);
 		Transform target = Get("Target1");
@@ -295,7 +295,7 @@ public class LevelTests : GameTest
 	}
 
 	[Fact]
-	public void Job16_TargetsAndZones()
+	public void TargetsAndZones()
 	{
 		Enter(1);
 		NavMeshEnemy male = Find<NavMeshEnemy>("NewMaleZombie01(Clone)"), female = Find<NavMeshEnemy>("NewFemaleZombie(Clone)");
@@ -332,7 +332,7 @@ public class LevelTests : GameTest
 	}
 
 	[Fact]
-	public void Job17_SpinningBoard()
+	public void SpinningBoard()
 	{
 		Enter(1);
 		Transform board = Get("GameBoard");
@@ -370,7 +370,7 @@ public class LevelTests : GameTest
 	}
 
 	[Fact]
-	public void Job17_FlipsAlternateAxesAndEndOnTheSavedRotation()
+	public void FlipsAlternateAxesAndEndOnTheSavedRotation()
 	{
 		Enter(2);
 		Transform board = Get("GameBoard");
@@ -405,7 +405,7 @@ public class LevelTests : GameTest
 	[InlineData(5)]
 	[InlineData(6)]
 	[InlineData(7)]
-	public void Job18_WinningALevel(int level)
+	public void WinningALevel(int level)
 	{
 		Enter(level, "unlockAllLevels=false");
 		GameManager.instance.gameZone = 7;
@@ -427,7 +427,7 @@ public class LevelTests : GameTest
 	}
 
 	[Fact]
-	public void Job18_WinningLevel8EndsAtTheMenu()
+	public void WinningLevel8EndsAtTheMenu()
 	{
 		Enter(8);
 		GameManager.instance.gameZone = 7;
@@ -443,7 +443,7 @@ public class LevelTests : GameTest
 	[Theory]
 	[InlineData(true, "Game Over!")]
 	[InlineData(false, "Your Dead!")]
-	public void Job19_GameOver(bool byScore, string message)
+	public void GameOver(bool byScore, string message)
 	{
 		Enter(1);
 		Transform board = Get("GameBoard");
@@ -484,7 +484,7 @@ public class LevelTests : GameTest
 	}
 
 	[Fact]
-	public void Job20_Hud()
+	public void Hud()
 	{
 		Enter(3);
 		Assert.Equal("3", Text("Level"));

@@ -24,7 +24,7 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
-	public void Job01_LoadingScreen()
+	public void LoadingScreen()
 	{
 		Host.Load(Scenes.First);
 		UILabel percent = Find<UILabel>("Percent"), title = Find<UILabel>("PercentTitle"), message = Find<UILabel>("LoadMessage");
@@ -38,7 +38,7 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
-	public void Job02_GameStart()
+	public void GameStart()
 	{
 		StartToMenu();
 		Assert.Equal("_Menu", Application.loadedLevelName);
@@ -73,7 +73,7 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
-	public void Job03_OpeningScreens()
+	public void OpeningScreens()
 	{
 		Scenes.Register("skipLoadScreens=false");
 		Host.Load(Scenes.First);
@@ -95,7 +95,7 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
-	public void Job04_Music()
+	public void Music()
 	{
 		StartToMenu();
 		AudioSource music = MusicManager.instance.audio;
@@ -121,7 +121,7 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
-	public void Job05_SoundEffects()
+	public void SoundEffects()
 	{
 		StartToMenu();
 		AudioSource sounds = AudioManager.instance.audio;
@@ -140,7 +140,7 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
-	public void Job06_MenuCarousel()
+	public void MenuCarousel()
 	{
 		StartToMenu();
 		// Next is refused while level 1 slides in: the slide's end turns the colliders back on.
@@ -168,7 +168,7 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
-	public void Job07_LockedLevels()
+	public void LockedLevels()
 	{
 		StartToMenu("unlockAllLevels=false");
 		Play("press Go", "wait 1.1", "press Next", "wait 1.1");
@@ -208,7 +208,7 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
-	public void Job08_Help()
+	public void Help()
 	{
 		StartToMenu();
 		Play("press Go", "wait 1.1", "press Help", "wait 1.1");
@@ -221,7 +221,7 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
-	public void Job09_StartLevel()
+	public void PlayLoadsTheSelectedLevel()
 	{
 		StartToMenu();
 		Play("press Go", "wait 1.1", "press Play", "wait 0.9");
@@ -263,7 +263,7 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
-	public void Job10_BackToMenu()
+	public void BackToMenu()
 	{
 		StartLevel(1);
 		Play("press Menu", "wait 1.1");
@@ -278,7 +278,7 @@ public class MenuTests : GameTest
 	[InlineData("URL_LANLAZA", "http://www.studio-one.example")]
 	[InlineData("URL_JALDEVIA", "http://www.publisher-two.example")]
 	[InlineData("URL_BRATALIN", "http://www.partner-four.example")]
-	public void Job11_Links(string button, string url)
+	public void Links(string button, string url)
 	{
 		StartToMenu();
 		Play("press " + button);
