@@ -68,6 +68,9 @@ public abstract class GameTest : IDisposable
 
 	protected static string Text(string label) { return Find<UILabel>(label).text; }
 
+	/// <summary>Whether the named object is active in the scene.</summary>
+	protected static bool On(string name) { return Find<Transform>(name).gameObject.activeInHierarchy; }
+
 	/// <summary>How many times the text was printed.</summary>
 	protected int Count(string text) { return Out.ToString().Split(text).Length - 1; }
 }

@@ -15,7 +15,6 @@ public class LevelTests : GameTest
 	}
 
 	static Transform Get(string name) { return Find<Transform>(name); }
-	static bool On(string name) { return Get(name).gameObject.activeInHierarchy; }
 	static int Lit(string row, int n) { return Enumerable.Range(1, n).Count(i => On(row + i)); }
 	static string Icons() { return string.Join(" ", new[] { "IconDart", "IconAxe", "IconSaw", "IconLocked" }.Where(On)); }
 	static GameBoard Board() { return Find<GameBoard>("GameBoard"); }

@@ -4,8 +4,6 @@ using Xunit;
 
 public class MenuTests : GameTest
 {
-	static bool On(string name) { return Find<Transform>(name).gameObject.activeInHierarchy; }
-
 	static float X(string name) { return Find<Transform>(name).position.x; }
 
 	static string Padlocks() { return string.Join(" ", Host.Objects().Where(go => go.name.StartsWith("Padlock") && go.activeInHierarchy).Select(go => go.name)); }
